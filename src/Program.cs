@@ -101,9 +101,9 @@ namespace SetPrivNet
             return 1;
         }
 
-        static void Main(string[] args)
+        static int Main(string[] args)
         {
-            SetPrivate();
+            return SetPrivate();
         }
     }
 }

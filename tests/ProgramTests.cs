@@ -17,6 +17,7 @@ namespace SetPrivNet.Tests
             Environment.SetEnvironmentVariable("NETWORKLIST_FILE", path);
 
             Assert.Equal(1, Program.SetPrivate());
+            Assert.Equal(1, typeof(Program).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
             Assert.Equal(before, File.ReadAllBytes(path));
             File.Delete(path);
         }
