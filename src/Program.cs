@@ -40,7 +40,7 @@ namespace SetPrivNet
                 // The match is case-sensitive, and only the first adapter that matches is used.
                 if (netIface.Description.Contains("Transmitter"))
                 {
-                    nicName = netIface.Id.ToString();
+                    nicName = netIface.Id;
                     nicName = nicName.ToUpper();
                     break;
                 }
